@@ -1,0 +1,27 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using System.Resources;
+using Xunit;
+
+// WPF does not run here, so the programs cannot start: these tests check that the window
+// each App starts ("MainWindow.xaml") is compiled where App's relative Uri resolves it.
+public class StartTests
+{
+    [Theory]
+    [InlineData("AddNewPhrase")]
+    [InlineData("LanguageValidator")]
+    public void AppStartupUriFindsCompiledMainWindow(string program)
+    {
+        var assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, program + ".exe"));
+        using (var stream = assembly.GetManifestResourceStream(program + ".g.resources"))
+        using (var reader = new ResourceReader(stream))
+        {
+            var names = new ArrayList();
+            foreach (DictionaryEntry entry in reader)
+                names.Add(entry.Key);
+            Assert.Contains("mainwindow.baml", names.ToArray());
+        }
+    }
+}
