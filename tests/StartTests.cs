@@ -24,4 +24,12 @@ public class StartTests
             Assert.Contains("mainwindow.baml", names.ToArray());
         }
     }
+
+    [Fact]
+    public void InfoBlockValueIsTheTextBetweenTheTags()
+    {
+        var block = new LanguageValidator.Block("<Value Id=\"Hello\">Bonjour</Value>", 1);
+        Assert.Equal("Hello", block.IDStr);
+        Assert.Equal("Bonjour", block.Value);
+    }
 }

@@ -122,7 +122,7 @@ namespace LanguageValidator
         // We know the string is valid
         if (idx1 != -1 && idx2 != -1 && idx2 > idx1)
         {
-          _value = _fullBlock.Substring(idx1, idx2 - idx1);
+          _value = _fullBlock.Substring(idx1 + 1, idx2 - idx1 - 1);
         }
         else
         {
