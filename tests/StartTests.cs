@@ -5,7 +5,7 @@ using System.Reflection;
 using System.Resources;
 using Xunit;
 
-// WPF does not run here, so the programs cannot start: these tests check that the window
+// WPF does not run here, so the programs cannot start: the start tests check that the window
 // each App starts ("MainWindow.xaml") is compiled where App's relative Uri resolves it.
 public class StartTests
 {
