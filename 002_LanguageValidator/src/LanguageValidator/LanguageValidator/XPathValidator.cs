@@ -94,10 +94,9 @@ namespace LanguageValidator
       }
     }
 
-    private void AddMessage(string p, SolidColorBrush color)
+    private void AddMessage(string message, SolidColorBrush color)
     {
-      KeyValuePair<string, SolidColorBrush> tmp2 = new KeyValuePair<string, SolidColorBrush>(p, color);
-      _validationResult.Add(tmp2);
+      _validationResult.Add(new KeyValuePair<string, SolidColorBrush>(message, color));
     }
 
     protected int OnUserDesicion(object sender, MyEventArgs e)
