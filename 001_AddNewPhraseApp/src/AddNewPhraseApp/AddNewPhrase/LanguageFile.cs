@@ -59,7 +59,7 @@ namespace AddNewPhrase
                 return null;
             var xDic = _xDoc.Element("Dictionary");
             var els = from el in xDic.Elements("Value")
-                      where el.Attribute("Id").Value.ToString() == ID
+                      where el.Attribute("Id").Value == ID
                       select el;
 
             return els;
@@ -120,8 +120,7 @@ namespace AddNewPhrase
         {
             get
             {
-                var locale = Path.GetFileNameWithoutExtension(_path);
-                return locale;
+                return Path.GetFileNameWithoutExtension(_path);
             }
         }
 
