@@ -57,13 +57,13 @@ namespace LanguageValidator
 
         private void Validate_Click(object sender, RoutedEventArgs e)
         {
-            var manyFilesWasChosen = false;
+            var filesWereJustChosen = false;
             String readOnlyMessage = " (Read Only)*";
 
             if (pathList.Items.Count == 0)
             {
                 BrowseButton_Click(sender, e);
-                manyFilesWasChosen = true;
+                filesWereJustChosen = true;
             }
           
             if (pathList.Items.Count == 0)// the user didn't select any files
@@ -71,7 +71,7 @@ namespace LanguageValidator
                 MessageBox.Show("Please, choose a file.");
                 return;
             }
-            else if (manyFilesWasChosen)
+            else if (filesWereJustChosen)
             {
                 MessageBoxResult messageBoxResult = System.Windows.MessageBox.Show("Start validation?", "You just choose the files!", System.Windows.MessageBoxButton.YesNo);
                 if (messageBoxResult != MessageBoxResult.Yes)
